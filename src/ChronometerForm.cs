@@ -566,7 +566,8 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
         }
         else
         {
-            widget.ContextMenuStrip = contextMenuStrip1;
+            // A locked instrument keeps no context menu.
+            widget.ContextMenuStrip = InstrumentSettings.lockInstrument ? null : contextMenuStrip1;
             this.Cursor = System.Windows.Forms.Cursors.Default;
         }
     }
