@@ -96,5 +96,6 @@ public abstract class FormTests : IDisposable
     public void Dispose()
     {
         agent.Close();
+        Directory.Delete(dataFolder, true);
     }
 }
