@@ -117,7 +117,8 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
             // A standard wheel notch has Delta 120, and 120 / 1000 / 16 = 0.0075, the same step as
             // the keyboard.
             double increaseDecrease = ((e.Delta / 1000.0) / 16);
-            zoomValue += increaseDecrease;
+            // Zoom stops at a tenth of the base size, so the form keeps a positive size.
+            zoomValue = Math.Max(zoomValue + increaseDecrease, 0.1);
             SetZoom(zoomValue);
             saveTopMost();
         }
@@ -136,7 +137,8 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
         {
             increaseDecrease = -0.0075;
         }
-        zoomValue += increaseDecrease;
+        // Zoom stops at a tenth of the base size, so the form keeps a positive size.
+        zoomValue = Math.Max(zoomValue + increaseDecrease, 0.1);
         SetZoom(zoomValue);
         saveTopMost();
     }
