@@ -216,17 +216,17 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
     private void instrument_Load(object sender, System.EventArgs e)
     {
         //Declarations
-        this.digits1 = (((Element)widget.Instrument).GetObject("LocalTime")) as Digits;
-        this.digits3 = (((Element)widget.Instrument).GetObject("ZuluTime")) as Digits;
-        this.digits2 = (((Element)widget.Instrument).GetObject("DayOfYear")) as Digits;
-        this.digits4 = (((Element)widget.Instrument).GetObject("Timer")) as Digits;
-        this.slider1 = (((Element)widget.Instrument).GetObject("TimerMode")) as Slider;
-        this.label1 = (((Element)widget.Instrument).GetObject("LocalTimeColon")) as PerpetuumSoft.Instrumentation.Model.Label;
-        this.label2 = (((Element)widget.Instrument).GetObject("ZuluTimeColon")) as PerpetuumSoft.Instrumentation.Model.Label;
-        this.label3 = (((Element)widget.Instrument).GetObject("TimerColon")) as PerpetuumSoft.Instrumentation.Model.Label;
-        this.group2 = (((Element)widget.Instrument).GetObject("InstrumentTint")) as Group;
-        this.group3 = (((Element)widget.Instrument).GetObject("InstrumentOpen")) as Group;
-        this.group4 = (((Element)widget.Instrument).GetObject("InstrumentClose")) as Group;
+        this.digits1 = widget.Instrument.GetObject("LocalTime") as Digits;
+        this.digits3 = widget.Instrument.GetObject("ZuluTime") as Digits;
+        this.digits2 = widget.Instrument.GetObject("DayOfYear") as Digits;
+        this.digits4 = widget.Instrument.GetObject("Timer") as Digits;
+        this.slider1 = widget.Instrument.GetObject("TimerMode") as Slider;
+        this.label1 = widget.Instrument.GetObject("LocalTimeColon") as PerpetuumSoft.Instrumentation.Model.Label;
+        this.label2 = widget.Instrument.GetObject("ZuluTimeColon") as PerpetuumSoft.Instrumentation.Model.Label;
+        this.label3 = widget.Instrument.GetObject("TimerColon") as PerpetuumSoft.Instrumentation.Model.Label;
+        this.group2 = widget.Instrument.GetObject("InstrumentTint") as Group;
+        this.group3 = widget.Instrument.GetObject("InstrumentOpen") as Group;
+        this.group4 = widget.Instrument.GetObject("InstrumentClose") as Group;
         // The night overlays start hidden, and the tick shows them only when it is dark. A missing
         // named element leaves its field null here and throws.
         this.group3.Visible = false;
@@ -279,7 +279,7 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
         }
   
 
-        (((Element)widget.Instrument)).Recalculate();
+        widget.Instrument.Recalculate();
     }
     #endregion
 
