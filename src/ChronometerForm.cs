@@ -39,7 +39,7 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
     
     private bool isTopMost = false;
     private double zoomValue = 1.0;
-    private bool isValueInvalidSleep = true;
+    private bool isPowered = true;
     private System.ComponentModel.IContainer components;
     private PerpetuumSoft.Instrumentation.Windows.Forms.IndicatorWidget widget;
     private System.Windows.Forms.Timer timer1;
@@ -302,17 +302,17 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
             || string.Compare(mouseOverRegion.Name, "ClockReset") == 0
             || string.Compare(mouseOverRegion.Name, "ClockModes") == 0)
         {
-            // Presses are forwarded only while isValueInvalidSleep is true, which
-            // onValueInvalidSleep ties to either battery being on.
-            if (string.Compare(mouseOverRegion.Name, "ClockStart") == 0 && isValueInvalidSleep)
+            // Presses are forwarded only while isPowered is true, which applyPowerState ties to
+            // either battery being on.
+            if (string.Compare(mouseOverRegion.Name, "ClockStart") == 0 && isPowered)
             {
                 InstrumentConnection.buttonPressEvent("BUTTON.S");
             }
-            else if (string.Compare(mouseOverRegion.Name, "ClockReset") == 0 && isValueInvalidSleep)
+            else if (string.Compare(mouseOverRegion.Name, "ClockReset") == 0 && isPowered)
             {
                 InstrumentConnection.buttonPressEvent("BUTTON.R");
             }
-            else if (string.Compare(mouseOverRegion.Name, "ClockModes") == 0 && isValueInvalidSleep)
+            else if (string.Compare(mouseOverRegion.Name, "ClockModes") == 0 && isPowered)
             {
                 // For modes 0 to 2 this sends the next mode, so slider 0 sends "BUTTON.E1" and 2
                 // sends "BUTTON.E3". Mode 3 and above send "BUTTON.ED".
@@ -376,7 +376,7 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
 
     private void handleButtonPress(string buttonName)
     {
-        if (isValueInvalidSleep)
+        if (isPowered)
         {
             // Buttons arriving through shared memory are remapped. S steps the mode like
             // ClockModes, ED sends S, and R passes through.
@@ -427,7 +427,7 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
 
             string elapsed = string.Empty;
             string day = string.Empty;
-            if (isValueInvalidSleep)
+            if (isPowered)
             {
                 // Values are written before the power check below, so a power loss blanks the
                 // display later in the same tick, and power return redraws it one tick later.
@@ -481,7 +481,7 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
                 }
                 digits4.Text = elapsed;
             }
-            onValueInvalidSleep(AcfSystemsData.data.Battery1PowerOn > 0 || AcfSystemsData.data.Battery2PowerOn > 0);
+            applyPowerState(AcfSystemsData.data.Battery1PowerOn > 0 || AcfSystemsData.data.Battery2PowerOn > 0);
             ButtonData.getButtonPress();
             // Only these three names are consumed and removed, so other button names stay in
             // shared memory.
@@ -506,22 +506,22 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
         }
     }
 
-    private void onValueInvalidSleep(bool capable)
+    private void applyPowerState(bool powered)
     {
         // Blanking runs once, on the change to unpowered, and parks the slider at 4. The flag is
         // set again when power returns.
-        if (!capable && isValueInvalidSleep)
+        if (!powered && isPowered)
         {
             digits2.Text = string.Empty;
             digits1.Text = string.Empty;
             digits4.Text = string.Empty;
             digits3.Text = string.Empty;
             slider1.Value = 4;
-            isValueInvalidSleep = false;
+            isPowered = false;
         }
-        else if (capable && !isValueInvalidSleep)
+        else if (powered && !isPowered)
         {
-            isValueInvalidSleep = true;
+            isPowered = true;
         }
     }
     
