@@ -236,7 +236,7 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
         doIniFile();
         getLightOption();
         setTopMostScaleFromIni();
-        testData();
+        openSharedMemory();
         if (InstrumentSettings.lockInstrument)
         {
             widget.ContextMenuStrip = null;
@@ -283,7 +283,7 @@ public sealed class ChronometerForm : System.Windows.Forms.Form
     }
     #endregion
 
-    private void testData()
+    private void openSharedMemory()
     {
         // The shared memory maps must be opened before the first timer read.
         AcfSystemsData.openOrCreate();
